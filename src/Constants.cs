@@ -1,12 +1,13 @@
 /// <summary>
-/// Global mutable game state shared by every script; nothing resets these between rounds.
+/// Global mutable game state shared by every script; GameplayState resets the round's values when a
+/// round starts.
 /// </summary>
 public class Constants
 {
     
     public static bool IsSFXActive;
     public static bool IsMusicActive;
-    public static float FamilyWaitingTime;
+    public static float FamilyWaitingTime = 120;
 
     public static int LoveValue;
     public static int SadnessValue;
@@ -14,7 +15,7 @@ public class Constants
     public static int FamilyNeedsValue;
     public static int CurrentFamilyMemberIndex;
     /// <summary>
-    /// Starts false and is set false on a sadness loss; no shown code sets it true.
+    /// Set false when a round starts and on a sadness loss, true when the last family member is served.
     /// </summary>
     public static bool isPlayerWin;
 }
