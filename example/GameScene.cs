@@ -92,7 +92,7 @@ public class GameScene
         manager.gameplayState = new GameObject("Gameplay").AddComponent<GameplayState>();
         manager.gameplayState.hud = scene.Hud;
         manager.gameplayState.enemies = scene.Enemies;
-        manager.gameplayState.familyMembersNeeds = new[] { 10, 20, 30 };
+        manager.gameplayState.familyMembersNeeds = new[] { 10, 10 };
         scene.Views = new ViewBase[] { manager.mainMenu, manager.tutorial, scene.Hud, manager.gameOver, manager.credits };
         foreach (ViewBase view in scene.Views)
         {

@@ -107,6 +107,12 @@ public class PlayerController : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.M))
         {
             EndVacum();
+            return;
+        }
+
+        foreach (EnemyController enemy in EnemiesInReach())
+        {
+            TrySuck(enemy);
         }
     }
 
@@ -201,6 +207,42 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("HappinessSink"))
+        {
+            TouchingHappinessSink = true;
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("HappinessSink"))
+        {
+            TouchingHappinessSink = false;
+        }
+    }
+
+    /// <summary>
+    /// The enemies whose colliders on attractableLayer overlap attackCollider's bounds.
+    /// </summary>
+    private List<EnemyController> EnemiesInReach()
+    {
+        List<EnemyController> enemies = new List<EnemyController>();
+        Bounds reach = attackCollider.bounds;
+
+        foreach (Collider hit in Physics.OverlapBox(reach.center, reach.extents, Quaternion.identity, attractableLayer))
+        {
+            EnemyController enemy = hit.GetComponent<EnemyController>();
+            if (enemy != null)
+            {
+                enemies.Add(enemy);
+            }
+        }
+
+        return enemies;
+    }
+
     private void StartDeliveringHappiness()
     {
         deliverCounter = 0;
@@ -248,6 +290,17 @@ public class PlayerController : MonoBehaviour
 
         // Play p punch animation sound
         SFXManager.Instance.PlayClip("punch");
+
+        List<EnemyController> enemies = EnemiesInReach();
+        foreach (EnemyController enemy in enemies)
+        {
+            enemy.ApplyStun();
+        }
+
+        if (enemies.Count > 0)
+        {
+            CameraManager.ShakeCamera();
+        }
 
         Timing.KillCoroutines(stunAttackHitHandle);
         // Moving to StunningHit matches no Update case, so input is ignored until CheckStunEnd
