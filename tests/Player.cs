@@ -28,5 +28,7 @@ public static class Player
 
     public static bool Shown(ViewBase view) => view.gameObject.activeSelf;
 
-    public static string Music() => MusicManager.Instance.GetComponent<AudioSource>().clip.name;
+    public static AudioSource MusicSource() => MusicManager.Instance.GetComponent<AudioSource>();
+
+    public static string Music() => MusicSource().clip.name;
 }

@@ -25,6 +25,7 @@ public class ReachTests
         UnityEngine.Vector3 farAt = scene.Enemies[1].transform.position;
         Player.Type(scene, "60");
         Assert.Equal(stunnedAt, scene.Enemies[0].transform.position);
+        Assert.False(scene.Enemies[0].animator.GetBool("Run"));
         Assert.NotEqual(farAt, scene.Enemies[1].transform.position);
         Player.Type(scene, "500");
         Assert.False(scene.Enemies[0].SuckingState());
