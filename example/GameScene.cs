@@ -142,7 +142,7 @@ public class GameScene
     private static GameObject Child(string name, GameObject parent, Vector3 localPosition)
     {
         GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
+        child.transform.SetParent(parent.transform);
         child.transform.localPosition = localPosition;
         return child;
     }
