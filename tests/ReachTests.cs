@@ -37,6 +37,7 @@ public class ReachTests
     {
         GameScene scene = Player.Type(Player.StartRound(), "1 M", "14 M");
         Assert.Equal((0, 15), (Constants.LaughValue, Constants.SadnessValue));
+        Assert.Equal("Sadness: 15", scene.Hud.sadnessText.text);
 
         Player.Type(scene, "1", "1 N", "50", "1 M", "65 M");
         Assert.Equal(5, Constants.LaughValue);
