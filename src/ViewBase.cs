@@ -18,7 +18,7 @@ public abstract class ViewBase : MonoBehaviour
     /// <summary>
     /// Called each time the view is shown; these views have nothing to prepare.
     /// </summary>
-    public virtual void Initialize()
+    public void Initialize()
     {
     }
 }
