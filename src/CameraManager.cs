@@ -37,6 +37,8 @@ public class CameraManager : MonoBehaviour
 
     private const float ZOOM_DELAY_TIME = 0.1f;
     private CoroutineHandle endDelayShakeCoroutine;
+    private Coroutine shakeCoroutine;
+    private bool isVacumming;
 
     private void Start()
     {
@@ -53,12 +55,13 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the attack handler is removed; the other two static subscriptions remain after
-    /// destruction.
+    /// Removes all three static subscriptions, so no handler runs on a destroyed manager.
     /// </summary>
     private void OnDestroy()
     {
         OnAttackModeChangedEvent -= HandleAttackModeChanged;
+        OnVacummingModeChangeEvent -= HandleVacummingModeChanged;
+        OnShakeModeChangedEvent -= ShakeCameraManager;
     }
 
     private void HandleAttackModeChanged(bool isAttacking)
@@ -81,10 +84,12 @@ public class CameraManager : MonoBehaviour
         Debug.Log("Stun attack Terminado");
         Timing.KillCoroutines(endDelayShakeCoroutine);
 
-        // This also cancels any zoom in progress, since both run as Unity coroutines on this
-        // component.
-        StopAllCoroutines(); // Stop any ongoing coroutines to prevent conflicts.
-        StartCoroutine(HandleCameraShake());
+        // Stops only an earlier shake, so a zoom in progress goes on to its target.
+        if (shakeCoroutine != null)
+        {
+            StopCoroutine(shakeCoroutine);
+        }
+        shakeCoroutine = StartCoroutine(HandleCameraShake());
     }
 
     public void ShakeCameraManager()
@@ -94,6 +99,7 @@ public class CameraManager : MonoBehaviour
 
     private void HandleVacummingModeChanged(bool isVacumming)
     {
+        this.isVacumming = isVacumming;
         if (isVacumming)
         {
             cinemachinePerlin.m_AmplitudeGain = vacummingShakeIntensity;
@@ -137,8 +143,8 @@ public class CameraManager : MonoBehaviour
         // Wait for the specified shake duration.
         yield return new WaitForSeconds(shakeDuration);
 
-        // Reset the amplitude gain to stop the shake effect.
-        cinemachinePerlin.m_AmplitudeGain = 0.0f;
+        // Reset the amplitude gain to stop the shake effect, or back to the vacuum's shake.
+        cinemachinePerlin.m_AmplitudeGain = isVacumming ? vacummingShakeIntensity : 0.0f;
     }
 
     public static void TriggerAttackMode(bool isAttacking)

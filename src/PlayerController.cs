@@ -86,11 +86,11 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Delivery continues each frame until Space is released.
+    /// Delivery continues each frame until Space or N, the keys that start it, is released.
     /// </summary>
     private void UpdateDeliveringHappinessState()
     {       
-        if (Input.GetKeyUp(KeyCode.Space))
+        if (Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.N))
         {
             StopDeliveringHappiness();
             return;

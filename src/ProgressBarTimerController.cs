@@ -12,10 +12,11 @@ public class ProgressBarTimerController : TimerControllerBase
     }
 
     /// <summary>
-    /// Calling again without StopTimer leaves the previous coroutine running too.
+    /// Calling again stops the previous countdown first.
     /// </summary>
     public override void StartTimer(float chosenTime)
     {
+        StopTimer();
         timerDuration = chosenTime;
         progressBarTimerView.SetMaxTime(timerDuration);
         timerCoroutine = Timing.RunCoroutine(TimerCountdown());

@@ -33,7 +33,8 @@ public class SFXManager : AudioBaseManager
     /// </summary>
     protected override void Awake()
     {
-        if (instance == null)
+        // The getter may have found this scene object before its Awake ran.
+        if (instance == null || instance == this)
         {
             instance = this;
             base.Awake();

@@ -14,6 +14,7 @@ public class TextTimerController : TimerControllerBase
 
     public override void StartTimer(float chosenTime)
     {
+        StopTimer();
         timerDuration = chosenTime;
         timerCoroutine = Timing.RunCoroutine(TimerCountdown());
     }

@@ -55,7 +55,8 @@ public class JobTests
     [Fact]
     public void DebugTimersStartOnSAndStopOnD()
     {
-        GameScene scene = Player.Type(GameScene.Build(), "1 S", "60");
+        // S again restarts the countdown, so that D stops the only one.
+        GameScene scene = Player.Type(GameScene.Build(), "1 S", "30", "1 S", "60");
         Assert.StartsWith("00:29:", scene.DebugTimerText.text);
         Assert.Equal(1 - 1 / 30f, scene.DebugTimerBar.value, 2);
 
@@ -108,7 +109,11 @@ public class JobTests
     {
         GameScene scene = Player.Type(Player.StartRound(), "1 M", "5 M");
         Assert.InRange(scene.Framing.m_CameraDistance, 5.1f, 9.9f);
-        Player.Type(scene, "20 M", "25");
+        // A shake during the zoom leaves the zoom to reach its target.
+        CameraManager.ShakeCamera();
+        Player.Type(scene, "20 M");
+        Assert.Equal(5, scene.Framing.m_CameraDistance);
+        Player.Type(scene, "25");
 
         CameraManager.ShakeCamera();
         Player.Type(scene, "5");
@@ -116,6 +121,11 @@ public class JobTests
         Player.Type(scene, "2");
         Assert.Equal(5, scene.Perlin.m_AmplitudeGain);
         Player.Type(scene, "7");
+        Assert.Equal(0, scene.Perlin.m_AmplitudeGain);
+
+        // A destroyed manager no longer answers the camera events.
+        Object.Destroy(scene.Camera.GetComponent<CameraManager>());
+        Player.Type(scene, "1 M");
         Assert.Equal(0, scene.Perlin.m_AmplitudeGain);
     }
 

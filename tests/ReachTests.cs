@@ -68,6 +68,11 @@ public class ReachTests
         Player.Type(scene, "1", "60");
         Assert.Equal(PlayerActions.None, scene.Player.currentAction);
         Assert.Equal(15, Constants.LaughValue);
+
+        // Delivery started with N stops when N is released.
+        Player.Type(scene, "1 N", "60");
+        Assert.Equal(PlayerActions.None, scene.Player.currentAction);
+        Assert.Equal(15, Constants.LaughValue);
     }
 
     [Fact]
@@ -75,7 +80,7 @@ public class ReachTests
     {
         GameScene scene = Player.StartRound();
         Constants.LaughValue = 40;
-        Player.Type(scene, "60 DownArrow", "1 N", "150 Space", "1");
+        Player.Type(scene, "60 DownArrow", "150 N", "1");
         Assert.True(Player.Shown(scene.Views[4]));
         Player.Type(scene, "1 Return");
         Assert.True(Player.Shown(scene.Views[0]));
