@@ -86,11 +86,11 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Delivery continues each frame until Space or N, the keys that start it, is released.
+    /// Delivery continues each frame while Space or N, the keys that start it, is held.
     /// </summary>
     private void UpdateDeliveringHappinessState()
     {       
-        if (Input.GetKeyUp(KeyCode.Space) || Input.GetKeyUp(KeyCode.N))
+        if (!Input.GetKey(KeyCode.Space) && !Input.GetKey(KeyCode.N))
         {
             StopDeliveringHappiness();
             return;

@@ -80,7 +80,7 @@ public class ReachTests
     {
         GameScene scene = Player.StartRound();
         Constants.LaughValue = 40;
-        Player.Type(scene, "60 DownArrow", "150 N", "1");
+        Player.Type(scene, "60 DownArrow", "1 N", "150 Space", "1");
         Assert.True(Player.Shown(scene.Views[4]));
         Player.Type(scene, "1 Return");
         Assert.True(Player.Shown(scene.Views[0]));
