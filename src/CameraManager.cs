@@ -35,7 +35,7 @@ public class CameraManager : MonoBehaviour
 
     private CinemachineBasicMultiChannelPerlin cinemachinePerlin;
 
-    private const float ZOOM_DELAY_TIME = 0.1f;
+    private const float SHAKE_DELAY_TIME = 0.1f;
     private CoroutineHandle endDelayShakeCoroutine;
     private Coroutine shakeCoroutine;
     private bool isVacumming;
@@ -72,11 +72,11 @@ public class CameraManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits ZOOM_DELAY_TIME before shaking; it runs on MEC, so StopAllCoroutines does not stop it.
+    /// Waits SHAKE_DELAY_TIME before shaking; it runs on MEC, so StopAllCoroutines does not stop it.
     /// </summary>
     private IEnumerator<float> CheckShake()
     {
-        for (float currentTime = ZOOM_DELAY_TIME; currentTime > 0; currentTime -= Time.deltaTime)
+        for (float currentTime = SHAKE_DELAY_TIME; currentTime > 0; currentTime -= Time.deltaTime)
         {
             yield return Timing.WaitForOneFrame;
         }
