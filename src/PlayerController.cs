@@ -434,7 +434,7 @@ public class PlayerController : MonoBehaviour
             GameplayState.singleton.UpdateHUD();
         }   
     }
-    #endregion Sad
+    #endregion Vacum
 
     #region Herramienta de Felicidad
     /// <summary>
